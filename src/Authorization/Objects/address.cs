@@ -1,0 +1,15 @@
+using Po.Requests.Abstract;
+using System.ComponentModel.Design;
+
+namespace Po.Requests.Authorization.Objects
+{
+    public class address : XmlNodeBase
+    {
+        public string f_company { get; set; }
+        public string f_zip { get; set; }
+        public string f_country { get; set; }
+        public string f_state { get; set; }
+        public string f_city { get; set; }
+        public string f_address { get; set; }
+    }
+}
