@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using Po.Requests.Abstract;
 using System.ComponentModel.Design;
 using System.Net.Http;
@@ -33,6 +34,13 @@ namespace Po.Requests.CancelRecurrence
             f_action = "21";
             SoapAction = "cancel_recurrence";
             XmlNodeName = "po_cancel_recurrence";
+        }
+
+        protected override XmlNodeBase Response(XmlNode f_relay_message)
+        {
+            var _response = new po_cancel_reccurence_response();
+            _response.FromXml(_response, f_relay_message);
+            return _response;
         }
     }
 }
