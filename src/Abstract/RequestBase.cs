@@ -329,7 +329,7 @@ namespace Po.Requests.Abstract
 
             if (typeof(T) == typeof(XmlNode))
             {
-                return (T)Convert.ChangeType(c, typeof(XmlNode));
+                return (T)(object)c;
             }
             else if (typeof(T).BaseType == typeof(XmlNodeBase))
             {
@@ -457,7 +457,7 @@ namespace Po.Requests.Abstract
             {
                 try
                 {
-                    string logFile = log_path + "\\" + log_action + "_po_log_" + log_stamp.ToString("yyyy.MM.dd.HH.mm.ss.fff") + ".txt";
+                    string logFile = Path.Combine(log_path, log_action + "_po_log_" + log_stamp.ToString("yyyy.MM.dd.HH.mm.ss.fff") + ".txt");
                     if (!File.Exists(logFile))
                     {
                         // tranzactia noua => log nou  
