@@ -157,7 +157,7 @@ namespace Po.Requests.Abstract
                 {
                     throw new Exception("Completati Web.config/configuration/po/merchant/ivAuth sau Po.merchant_ivAuth");
                 }
-                Log("f_message_decrypt", f_message_xml.OuterXml);
+                Log("f_message_decrypt", "***");
                 request.f_message = _rinjdael.Encrypt(f_message_xml.OuterXml);
                 Log("f_message", request.f_message);
 

@@ -55,7 +55,7 @@ namespace Po.Requests.Abstract
                     else
                     {
                         XmlNode child = doc.CreateNode(XmlNodeType.Element, item.Name, null);
-                        child.InnerXml = value.ToString();
+                        child.InnerText = value.ToString();
                         node.AppendChild(child);
                     }
                 }
@@ -75,10 +75,10 @@ namespace Po.Requests.Abstract
 
             foreach (XmlNode item in node.ChildNodes)
             {
-                if (this.ValidateXmlNode(item)) break;
+                if (this.ValidateXmlNode(item)) return true;
             }
 
-            return true;
+            return !node.HasChildNodes;
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace Po.Requests.Abstract
 
                     if (child != null)
                     {
-                        item.SetValue(instance, child.InnerXml, null);
+                        item.SetValue(instance, Convert.ChangeType(child.InnerText, item.PropertyType), null);
                     }                        
                 }
             }

@@ -56,13 +56,13 @@ namespace Po.Tests
         [Fact]
         public void Authorization_returns_redirect_url_for_the_order()
         {
-            var auth = Order("A 17/2026");
+            var auth = Order("A&B 17/2026");
 
             var response = auth.Request<po_auth_url_response>();
 
             Assert.False(auth.HasError, auth.GetError().Error);
             Assert.Equal("0", response.po_error_code);
-            Assert.Equal(_gateway.Address + "pay/" + response.x_trans_id + "/A%2017%2F2026", response.po_redirect_url);
+            Assert.Equal(_gateway.Address + "pay/" + response.x_trans_id + "/A%26B%2017%2F2026", response.po_redirect_url);
         }
 
         [Theory]
@@ -165,7 +165,9 @@ namespace Po.Tests
 
             string file = Assert.Single(Directory.GetFiles(folder));
             Assert.StartsWith("authorization_po_log_", Path.GetFileName(file));
-            Assert.Contains("response_xml_validation: true", File.ReadAllText(file));
+            string log = File.ReadAllText(file);
+            Assert.Contains("response_xml_validation: true", log);
+            Assert.DoesNotContain("ana@shop.example", log);
             Directory.Delete(folder, true);
         }
     }
