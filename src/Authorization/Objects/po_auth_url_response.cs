@@ -6,7 +6,7 @@ namespace Po.Requests.Authorization.Objects
     public class po_auth_url_response : XmlNodeBase
     {
         string _po_error_code = "";
-        string _po_error_reaseon = "";
+        string _po_error_reason = "";
         string _po_redirect_url = "";
 
         public string x_trans_id { get; set; }
@@ -27,11 +27,11 @@ namespace Po.Requests.Authorization.Objects
         {
             get
             {
-                return _po_error_reaseon;
+                return _po_error_reason;
             }
             set
             {
-                _po_error_reaseon = value;
+                _po_error_reason = value;
             }
         }
 

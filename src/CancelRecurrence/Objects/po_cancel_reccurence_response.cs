@@ -5,7 +5,7 @@ namespace Po.Requests.CancelRecurrence.Objects
     public class po_cancel_reccurence_response : XmlNodeBase
     {
         string _po_error_code = "";
-        string _po_error_reaseon = "";
+        string _po_error_reason = "";
         string _x_response_code = "";
         string _x_trans_id = "";
 
@@ -25,11 +25,11 @@ namespace Po.Requests.CancelRecurrence.Objects
         {
             get
             {
-                return _po_error_reaseon;
+                return _po_error_reason;
             }
             set
             {
-                _po_error_reaseon = value;
+                _po_error_reason = value;
             }
         }
 

@@ -8,7 +8,7 @@ namespace Po.Requests.QueryByDate.Objects
     public class po_query_response : XmlNodeBase
     {
         string _po_error_code = "";
-        string _po_error_reaseon = "";
+        string _po_error_reason = "";
         Payments _payments = new Payments();
 
         public string po_error_code
@@ -27,11 +27,11 @@ namespace Po.Requests.QueryByDate.Objects
         {
             get
             {
-                return _po_error_reaseon;
+                return _po_error_reason;
             }
             set
             {
-                _po_error_reaseon = value;
+                _po_error_reason = value;
             }
         }
 
