@@ -148,17 +148,17 @@ namespace Po.Requests.Abstract
                 Log("relay_method", merchant_relay_response_f_relay_method);
                 Log("relay_response_url", merchant_relay_response_f_relay_response_url); 
 
-                Security _rinjdael = new Security();
-                _rinjdael.Algorithm = "rijndael-128";
-                _rinjdael.AesKey = aes_key;
-                _rinjdael.Iv = merchant_ivAuth;
-                _rinjdael.HexEncode = true;
-                if (string.IsNullOrEmpty(_rinjdael.Iv))
+                Security _rijndael = new Security();
+                _rijndael.Algorithm = "rijndael-128";
+                _rijndael.AesKey = aes_key;
+                _rijndael.Iv = merchant_ivAuth;
+                _rijndael.HexEncode = true;
+                if (string.IsNullOrEmpty(_rijndael.Iv))
                 {
                     throw new Exception("Completati Web.config/configuration/po/merchant/ivAuth sau Po.merchant_ivAuth");
                 }
                 Log("f_message_decrypt", "***");
-                request.f_message = _rinjdael.Encrypt(f_message_xml.OuterXml);
+                request.f_message = _rijndael.Encrypt(f_message_xml.OuterXml);
                 Log("f_message", request.f_message);
 
                 Security _rsa = new Security();
@@ -382,16 +382,16 @@ namespace Po.Requests.Abstract
             Log("rand_aes_key", "***");
 
             // iv_itsn 
-            Security _rinjdael = new Security();
-            _rinjdael.Algorithm = "rijndael-128";
-            _rinjdael.AesKey = rand_aes_key;
-            _rinjdael.Iv = merchant_ivItsn;
+            Security _rijndael = new Security();
+            _rijndael.Algorithm = "rijndael-128";
+            _rijndael.AesKey = rand_aes_key;
+            _rijndael.Iv = merchant_ivItsn;
             Log("merchant_ivItsn", merchant_ivItsn);
 
-            _rinjdael.HexEncode = true;
-            if (string.IsNullOrEmpty(_rinjdael.Iv)) throw new Exception("Completati  Web.config/configuration/po/merchant/ivItsn sau Po.merchant_ivItsn");
+            _rijndael.HexEncode = true;
+            if (string.IsNullOrEmpty(_rijndael.Iv)) throw new Exception("Completati  Web.config/configuration/po/merchant/ivItsn sau Po.merchant_ivItsn");
 
-            string _relay_message_decrypt = _rinjdael.Decrypt(f_relay_message);
+            string _relay_message_decrypt = _rijndael.Decrypt(f_relay_message);
             Log("f_relay_message_decrypt", _relay_message_decrypt);
 
             XmlDocument _relay_message = new XmlDocument();

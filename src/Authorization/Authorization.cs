@@ -165,27 +165,27 @@ namespace Po.Requests.Authorization
             Log("f_relay_message", f_relay_message);
             Log("f_crypt_message", f_crypt_message);
 
-            Security security = new Security();
-            security.Algorithm = "rsa";
-            security.RsaPrivateKey = merchant_privateKey;
+            Security _rsa = new Security();
+            _rsa.Algorithm = "rsa";
+            _rsa.RsaPrivateKey = merchant_privateKey;
             Log("merchant_privateKey", "***");
-            if (string.IsNullOrEmpty(security.RsaPrivateKey))
+            if (string.IsNullOrEmpty(_rsa.RsaPrivateKey))
                 throw new Exception("Completati  Web.config/configuration/po/merchant/privateKey sau Po.merchant_privateKey");
 
-            string rand_aes_key = security.Decrypt(f_crypt_message);
+            string rand_aes_key = _rsa.Decrypt(f_crypt_message);
             Log("rand_aes_key", "***");
 
 
-            Security security2 = new Security();
-            security2.Algorithm = "rijndael-128";
-            security2.AesKey = rand_aes_key;
-            security2.Iv = merchant_ivItsn;
+            Security _rijndael = new Security();
+            _rijndael.Algorithm = "rijndael-128";
+            _rijndael.AesKey = rand_aes_key;
+            _rijndael.Iv = merchant_ivItsn;
             Log("merchant_ivItsn", merchant_ivItsn);
-            security2.HexEncode = true;
-            if (string.IsNullOrEmpty(security2.Iv))
+            _rijndael.HexEncode = true;
+            if (string.IsNullOrEmpty(_rijndael.Iv))
                 throw new Exception("Completati  Web.config/configuration/po/merchant/ivItsn sau Po.merchant_ivItsn");
 
-            string f_relay_message_decrypt = security2.Decrypt(f_relay_message);
+            string f_relay_message_decrypt = _rijndael.Decrypt(f_relay_message);
 
             Log("f_relay_message_decrypt", f_relay_message_decrypt);
             XmlDocument XmlIn = new XmlDocument();

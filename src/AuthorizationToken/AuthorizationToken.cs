@@ -117,16 +117,16 @@ namespace Po.Requests.AuthorizationToken
             Log("rand_aes_key", "***");
 
             // iv_itsn 
-            CSolution.Security _rinjdael = new CSolution.Security();
-            _rinjdael.Algorithm = "rijndael-128";
-            _rinjdael.AesKey = rand_aes_key;
-            _rinjdael.Iv = merchant_ivItsn;
+            CSolution.Security _rijndael = new CSolution.Security();
+            _rijndael.Algorithm = "rijndael-128";
+            _rijndael.AesKey = rand_aes_key;
+            _rijndael.Iv = merchant_ivItsn;
             Log("merchant_ivItsn", merchant_ivItsn);
 
-            _rinjdael.HexEncode = true;
-            if (string.IsNullOrEmpty(_rinjdael.Iv)) throw new Exception("Completati  Web.config/configuration/po/merchant/ivItsn sau Po.merchant_ivItsn");
+            _rijndael.HexEncode = true;
+            if (string.IsNullOrEmpty(_rijndael.Iv)) throw new Exception("Completati  Web.config/configuration/po/merchant/ivItsn sau Po.merchant_ivItsn");
 
-            string _relay_message_decrypt = _rinjdael.Decrypt(f_relay_message);
+            string _relay_message_decrypt = _rijndael.Decrypt(f_relay_message);
             Log("f_relay_message_decrypt", _relay_message_decrypt);
 
             XmlDocument _relay_message = new XmlDocument();
