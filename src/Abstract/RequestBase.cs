@@ -205,13 +205,12 @@ namespace Po.Requests.Abstract
                 string _response = "";
                 try
                 {
-                    var _request_call = new StringContent(doc.OuterXml.ToString(), Encoding.UTF8, "text/xml");
+                    var _request_call = new StringContent(doc.OuterXml, Encoding.UTF8, "text/xml");
                     var _response_call = client.PostAsync(Po.end_point_uri, _request_call).Result;
                     if (_response_call.IsSuccessStatusCode)
                     {
                         var resultContent = _response_call.Content;
-                        string _c1 = resultContent.ReadAsStringAsync().Result;
-                        _response = _c1;
+                        _response = resultContent.ReadAsStringAsync().Result;
                         Log("response", _response);
                     }
                 }
@@ -335,7 +334,7 @@ namespace Po.Requests.Abstract
             {
                 XmlNodeBase _obj = (XmlNodeBase)Activator.CreateInstance(typeof(T));
                 if(!HasError) _obj = (XmlNodeBase)_obj.FromXml(_obj, c);
-                return (T)Convert.ChangeType(_obj, typeof(T));
+                return (T)(object)_obj;
             }
             else
                 return default(T);

@@ -189,14 +189,7 @@ namespace Po.Requests.Authorization
 
             Log("f_relay_message_decrypt", f_relay_message_decrypt);
             XmlDocument XmlIn = new XmlDocument();
-            try
-            {
-                XmlIn.LoadXml(removeCdata(f_relay_message_decrypt));
-            }
-            catch
-            {
-                throw;
-            }
+            XmlIn.LoadXml(removeCdata(f_relay_message_decrypt));
 
 
             if (string.IsNullOrEmpty(ValidationResponseSchemaUrl))

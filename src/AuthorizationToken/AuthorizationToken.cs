@@ -84,7 +84,7 @@ namespace Po.Requests.AuthorizationToken
         protected override XmlNodeBase Response(XmlNode f_relay_message)
         {
             po_auth_by_token_response _response = new po_auth_by_token_response();
-            _response = (po_auth_by_token_response)_response.FromXml(_response, f_relay_message);
+            _response.FromXml(_response, f_relay_message);
             return _response;
         }
 
@@ -130,14 +130,7 @@ namespace Po.Requests.AuthorizationToken
             Log("f_relay_message_decrypt", _relay_message_decrypt);
 
             XmlDocument _relay_message = new XmlDocument();
-            try
-            {
-                _relay_message.LoadXml(this.removeCdata(_relay_message_decrypt));
-            }
-            catch
-            {
-                throw;
-            }
+            _relay_message.LoadXml(this.removeCdata(_relay_message_decrypt));
             
             // validare  raspuns             
             if (string.IsNullOrEmpty(ValidationResponseSchemaUrl)) throw new Exception("Completati Web.config/configuration/po/schemas/actiune_efectuata/response sau Po.schemas_actiune_response");
