@@ -222,10 +222,10 @@ namespace Po.Requests.Abstract
 
                 _response = removeCdata(_response);
 
-                XmlDocument Node = new XmlDocument();
+                XmlDocument _response_xml = new XmlDocument();
                 try
                 {
-                    Node.LoadXml(_response); 
+                    _response_xml.LoadXml(_response); 
                 }
                 catch
                 {
@@ -254,11 +254,11 @@ namespace Po.Requests.Abstract
                     }
                     xsd = ValidationResponseSchemaUrl;
                 }
-                ValidareXML(Node, xsd);
+                ValidareXML(_response_xml, xsd);
                 Log("response_xml_validation", "true");
 
                 HasError = false;
-                return Node.DocumentElement;                
+                return _response_xml.DocumentElement;                
             }
             catch (Exception ex)
             {
@@ -324,16 +324,16 @@ namespace Po.Requests.Abstract
             {
                 log_action = "query-date";
             }
-            XmlNode c = RequestAsync();
+            XmlNode _response_node = RequestAsync();
 
             if (typeof(T) == typeof(XmlNode))
             {
-                return (T)(object)c;
+                return (T)(object)_response_node;
             }
             else if (typeof(T).BaseType == typeof(XmlNodeBase))
             {
                 XmlNodeBase _obj = (XmlNodeBase)Activator.CreateInstance(typeof(T));
-                if(!HasError) _obj = (XmlNodeBase)_obj.FromXml(_obj, c);
+                if(!HasError) _obj.FromXml(_obj, _response_node);
                 return (T)(object)_obj;
             }
             else
